@@ -21,7 +21,7 @@ namespace bgMusic
 
         private void fileSystemWatcher1_Created(object sender, FileSystemEventArgs e)
         {
-            if (e.FullPath == (Application.StartupPath + @"\temp\stop.dat"))
+            if (e.FullPath == Path.Combine(Application.StartupPath, "temp", "stop.dat"))
             {
                 // The position is read before clearing URL, because clearing it stops playback and
                 // the position is lost.
@@ -29,15 +29,13 @@ namespace bgMusic
                 axWindowsMediaPlayer1.URL = "";
             }
 
-            if (e.FullPath == (Application.StartupPath + @"\temp\start.dat"))
+            if (e.FullPath == Path.Combine(Application.StartupPath, "temp", "start.dat"))
             {
-                // Resume loads a different file from the one started at launch, yet applies the
-                // saved position to it.
-                axWindowsMediaPlayer1.URL = Application.StartupPath + @"\bgMusic\music.mp3";
+                axWindowsMediaPlayer1.URL = Path.Combine(Application.StartupPath, "bgm", "bgm.mp3");
                 axWindowsMediaPlayer1.Ctlcontrols.currentPosition = time;
             }
 
-            if (e.FullPath == (Application.StartupPath + @"\temp\exit.dat"))
+            if (e.FullPath == Path.Combine(Application.StartupPath, "temp", "exit.dat"))
             {
                 Application.Exit();
             }
@@ -48,7 +46,7 @@ namespace bgMusic
             // Watching starts at the startup folder with subdirectories included, so signal files
             // in its temp folder are seen.
             fileSystemWatcher1.Path = Application.StartupPath;
-            axWindowsMediaPlayer1.URL = Application.StartupPath + @"\bgm\bgm.mp3";
+            axWindowsMediaPlayer1.URL = Path.Combine(Application.StartupPath, "bgm", "bgm.mp3");
         }
 
         private void InitializeComponent()
