@@ -11,8 +11,6 @@ namespace AxWMPLib
 
     public class AxWindowsMediaPlayer : Control, ISupportInitialize
     {
-        private string url = "";
-
         public AxWindowsMediaPlayer()
         {
             this.Ctlcontrols = new PlayerControls();
@@ -27,13 +25,8 @@ namespace AxWMPLib
         /// </summary>
         public string URL
         {
-            get
-            {
-                return this.url;
-            }
             set
             {
-                this.url = value;
                 this.Ctlcontrols.Start(value != "");
                 Console.WriteLine(value == "" ? "stop" : "play " + value);
             }
