@@ -4,7 +4,7 @@ cd "$(dirname "$0")/.." || exit 2
 dotnet build -nologo -v q || exit 1
 dir=$PWD/bin/Debug/net48 out=$(mktemp) seen=0 passed=0 failed=0
 rm -rf "$dir/temp" "$dir/stop.dat" && mkdir -p "$dir/temp"
-setsid xvfb-run -a mono "$dir/bgMusic.exe" > "$out" 2>&1 &
+setsid xvfb-run -a mono "$dir/bgMusic.exe" > "$out" &
 pid=$!
 trap 'kill -- -$pid 2>/dev/null' EXIT
 
