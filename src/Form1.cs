@@ -60,10 +60,10 @@ namespace bgMusic
             ((ISupportInitialize)this.fileSystemWatcher1).BeginInit();
             base.SuspendLayout();
             this.axWindowsMediaPlayer1.Enabled = true;
-            this.axWindowsMediaPlayer1.Location = new Point(12, 0x80);
+            this.axWindowsMediaPlayer1.Location = new Point(12, 128);
             this.axWindowsMediaPlayer1.Name = "axWindowsMediaPlayer1";
             this.axWindowsMediaPlayer1.OcxState = (AxHost.State)resources.GetObject("axWindowsMediaPlayer1.OcxState");
-            this.axWindowsMediaPlayer1.Size = new Size(0x1d7, 0x31);
+            this.axWindowsMediaPlayer1.Size = new Size(471, 49);
             this.axWindowsMediaPlayer1.TabIndex = 0;
             this.fileSystemWatcher1.EnableRaisingEvents = true;
             this.fileSystemWatcher1.IncludeSubdirectories = true;
@@ -74,7 +74,7 @@ namespace bgMusic
             this.timer1.Tick += new EventHandler(this.timer1_Tick);
             base.AutoScaleDimensions = new SizeF(6f, 12f);
             base.AutoScaleMode = AutoScaleMode.Font;
-            this.ClientSize = new Size(0x1ef, 0xbd);
+            this.ClientSize = new Size(495, 189);
             base.Controls.Add(this.axWindowsMediaPlayer1);
             base.Name = "Form1";
             base.ShowInTaskbar = false;
